@@ -1,0 +1,9 @@
+namespace Brarelia.Client.Constants;
+
+/// <summary>
+/// Text used when a value is absent.
+/// </summary>
+public struct ValueKeys
+{
+    public const string MissingValue = "Unknown";
+}
