@@ -10,7 +10,7 @@ internal static class HttpClientExtensions
     public static async Task<T> GetAndReadJsonAsync<T>(
         this HttpClient httpClient, string requestUri, CancellationToken cancellationToken = default)
     {
-        var response = await httpClient.GetAsync(requestUri, cancellationToken);
+        using var response = await httpClient.GetAsync(requestUri, cancellationToken);
         return await response.EnsureSuccessAndReadJsonAsync<T>(cancellationToken);
     }
 }
