@@ -17,7 +17,6 @@ internal static class UriNormalizer
     public static Uri EnsureTrailingSlash(string url, string suffix)
     {
         ArgumentNullException.ThrowIfNull(url);
-        ArgumentNullException.ThrowIfNull(url);
 
         if (string.IsNullOrWhiteSpace(suffix))
         {
