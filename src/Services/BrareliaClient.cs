@@ -112,9 +112,7 @@ internal class BrareliaClient : IBrareliaClient
         {
             // Each entry is validated independently, so one bad address never fails the whole
             // batch.
-            var isValid = IpValidator.IsValid(ipAddress);
-            
-            if (isValid)
+            if (IpValidator.IsValid(ipAddress))
             {
                 validIps.Add(ipAddress);
             }
