@@ -2,6 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using System.Text.Json;
+using Brarelia.Client.Constants;
 using Brarelia.Client.Extensions;
 using Microsoft.Extensions.Options;
 using Brarelia.Client.Helpers;
@@ -27,7 +28,7 @@ internal class BrareliaClient : IBrareliaClient
         httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
         // The key is sent as a default header, so every call from this client carries it,
         // including health and version.
-        httpClient.DefaultRequestHeaders.Add("X-API-Key", options.Value.ApiKey);
+        httpClient.DefaultRequestHeaders.Add(ApiKeys.HttpHeader, options.Value.ApiKey);
         
         _httpClient = httpClient;
     }
@@ -40,7 +41,7 @@ internal class BrareliaClient : IBrareliaClient
     /// <exception cref="HttpRequestException">Thrown when the request fails or service is unavailable</exception>
     public Task<HealthInfo> GetHealth(CancellationToken cancellationToken = default)
     {
-        return _httpClient.GetAndReadJsonAsync<HealthInfo>("health", cancellationToken);
+        return _httpClient.GetAndReadJsonAsync<HealthInfo>(ApiRoutes.Health, cancellationToken);
     }
 
     /// <summary>
@@ -51,7 +52,7 @@ internal class BrareliaClient : IBrareliaClient
     /// <exception cref="HttpRequestException">Thrown when the request fails or service is unavailable</exception>
     public Task<VersionInfo> GetVersion(CancellationToken cancellationToken = default)
     {
-        return _httpClient.GetAndReadJsonAsync<VersionInfo>("version", cancellationToken);
+        return _httpClient.GetAndReadJsonAsync<VersionInfo>(ApiRoutes.Version, cancellationToken);
     }
 
     /// <summary>
@@ -143,7 +144,7 @@ internal class BrareliaClient : IBrareliaClient
         // Only entries that passed local validation are sent, so the service never sees the
         // locally rejected ones.
         var request = new BatchIpLookupRequest { Ips = validIps };
-        var response = await _httpClient.PostAsJsonAsync("lookup/batch", request, cancellationToken);
+        var response = await _httpClient.PostAsJsonAsync(ApiRoutes.BatchLookup, request, cancellationToken);
         // A non-success status throws HttpRequestException here, before the body is read, and the
         // local errors are not returned in that case.
         response.EnsureSuccessStatusCode();
